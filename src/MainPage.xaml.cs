@@ -14,6 +14,7 @@ using System.Diagnostics;
 using Microsoft.Phone.Tasks;
 using System.Runtime.Serialization.Json;
 using System.ComponentModel;
+using System.Web;
 
 
 namespace MobiReader

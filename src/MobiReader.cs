@@ -8,7 +8,6 @@ using System.Windows.Ink;
 using System.Windows.Media.Animation;
 using Microsoft.Phone.Controls;
 using System.Runtime.Serialization.Json;
-using ReaderLibrary;
 using System.IO.IsolatedStorage;
 
 namespace MobiReader

@@ -32,7 +32,7 @@ namespace MobiReader
             // background.
             if (title.regBackColorAct == "True")
             {
-                System.Windows.Media.Color BColor= UIUtil.ColorFromHex(title.regColorcode);
+                System.Windows.Media.Color BColor= MobiThemeUtil.Create(title.regColorcode);
                 Layout.Background=new SolidColorBrush(BColor);
                 
             }

@@ -1,5 +1,4 @@
 using System.Windows;
-using ReaderLibrary;
 using System.Windows.Controls;
 using System.Windows.Ink;
 using System.Windows.Media.Animation;
@@ -26,6 +25,8 @@ namespace MobiReader
         private int _aid;
         private int _sid;
         private int _recordRows;
+        private string _regBackColorAct;
+        private string _regColorcode;
 
         public Title()
         {
@@ -96,6 +97,23 @@ namespace MobiReader
         {
             get {return _recordRows;}
             set {this._recordRows= value;}
+        }
+
+        /// <summary>
+        /// "True" gives the registration pages the regColorcode background ("#AARRGGBB").
+        /// </summary>
+        [DataMember]
+        public string regBackColorAct
+        {
+            get {return _regBackColorAct;}
+            set {this._regBackColorAct = value;}
+        }
+
+        [DataMember]
+        public string regColorcode
+        {
+            get {return _regColorcode;}
+            set {this._regColorcode = value;}
         }
         
        }
