@@ -41,8 +41,6 @@ namespace System.Windows.Navigation
             return true;
         }
 
-        public void GoBack() => Run(() => Go(null, _backStack.Pop()));
-
         public JournalEntry RemoveBackEntry() => _backStack.Count == 0 ? null : _backStack.Pop();
 
         /// <summary>OnBackKeyPress and BackKeyPress, then back unless cancelled; the app ends with an empty back stack.</summary>

@@ -154,8 +154,7 @@ namespace System.Windows.Media.Imaging
 {
     public class BitmapImage : Media.ImageSource
     {
-        public BitmapImage(Uri uriSource) { UriSource = uriSource; }
-        public Uri UriSource { get; }
+        public BitmapImage(Uri uriSource) { }
     }
 }
 

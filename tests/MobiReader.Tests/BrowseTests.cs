@@ -17,6 +17,7 @@ namespace MobiReader.Tests
                 "> select categoryListBox 1", "== Name ==", "Green apples", "nameListBox 0: Granny Smith", "nameListBox 1: Mutsu",
                 "> select nameListBox 1", "== Data ==", "Mutsu", "<h2>Mutsu</h2>");
             Assert.DoesNotContain("nameListBox 2", output);
+            Assert.DoesNotContain("categoryListBox 2", output);
         }
 
         [Fact]

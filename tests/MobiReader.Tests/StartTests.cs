@@ -87,7 +87,7 @@ namespace MobiReader.Tests
             Phone.Run("");
             Assert.Equal(Color.FromArgb(255, 0xDD, 0xEE, 0xFF), ColorOf(Phone.Named<Grid>("LayoutRoot").Background));
 
-            Phone.WithTitle("\"regBackColorAct\": \"True\",", "", () =>
+            Phone.WithTitle(",\n  \"regBackColorAct\": \"True\",\n  \"regColorcode\": \"#FFDDEEFF\"", "", () =>
             {
                 Phone.Run("");
                 Assert.IsType<MobiRegistration>(Phone.Page);
