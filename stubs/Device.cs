@@ -51,8 +51,8 @@ namespace PhoneStandIn
         internal static bool Ask(string caption, string text, bool okCancel)
         {
             Notice("MessageBox: " + (string.IsNullOrEmpty(caption) ? "" : caption + ": ") + text + (okCancel ? " [ok/cancel]" : ""));
-            if (!okCancel || _current == null) return true;
-            string answer = _current._input.ReadLine();
+            if (!okCancel) return true;
+            string answer = _current?._input.ReadLine();
             Notice("> " + answer);
             return answer?.Trim() == "ok";
         }
