@@ -93,7 +93,7 @@ namespace System.Windows.Navigation
         {
             string[] parts = source.OriginalString.Split('?', 2);
             var assembly = Application.Current.GetType().Assembly;
-            var type = assembly.GetType(XamlLoader.ClassOf(assembly, parts[0].TrimStart('/')), true);
+            var type = assembly.GetType(XamlLoader.ClassOf(assembly, XamlLoader.PathOf(parts[0])), true);
             var page = (PhoneApplicationPage)Activator.CreateInstance(type);
             page.NavigationService = this;
             var query = HttpUtility.ParseQueryString(parts.Length > 1 ? parts[1] : "");

@@ -87,10 +87,7 @@ namespace System.Windows
         /// <summary>The file of that path in the app's output folder; null when there is none.</summary>
         public static StreamResourceInfo GetResourceStream(Uri uriResource)
         {
-            string path = uriResource.OriginalString;
-            int component = path.IndexOf(";component/", StringComparison.Ordinal);
-            if (component >= 0) path = path.Substring(component + ";component/".Length);
-            path = Path.Combine(AppContext.BaseDirectory, path.TrimStart('/'));
+            string path = Path.Combine(AppContext.BaseDirectory, XamlLoader.PathOf(uriResource.OriginalString));
             return File.Exists(path) ? new StreamResourceInfo(File.OpenRead(path)) : null;
         }
 

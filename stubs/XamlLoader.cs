@@ -25,15 +25,20 @@ namespace PhoneStandIn
             return XElement.Load(stream);
         }
 
+        /// <summary>"/MobiReader;component/a/b.xaml" or "/a/b.xaml": the path "a/b.xaml" in the app.</summary>
+        internal static string PathOf(string uri)
+        {
+            int component = uri.IndexOf(";component/", StringComparison.Ordinal);
+            return (component < 0 ? uri : uri.Substring(component + ";component/".Length)).TrimStart('/');
+        }
+
         internal static string ClassOf(Assembly assembly, string path) =>
             (string)Read(assembly, path).Attribute(X + "Class");
 
         internal static void Load(object component, Uri resourceLocator)
         {
-            string path = resourceLocator.OriginalString;
-            path = path.Substring(path.IndexOf(";component/", StringComparison.Ordinal) + ";component/".Length);
             if (component is FrameworkElement root) root.Names = new System.Collections.Generic.Dictionary<string, object>();
-            Fill(component, Read(component.GetType().Assembly, path), component);
+            Fill(component, Read(component.GetType().Assembly, PathOf(resourceLocator.OriginalString)), component);
         }
 
         private static object Create(XElement element, object component)
