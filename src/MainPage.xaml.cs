@@ -366,9 +366,9 @@ namespace MobiReader
 
         private void PhoneApplicationPage_BackKeyPress(object sender, System.ComponentModel.CancelEventArgs e)
         {
-            // Drops the previous back-stack entry so back leaves the app instead of returning to
-            // an earlier page.
-            NavigationService.RemoveBackEntry();
+            // Drops every back-stack entry so back leaves the app instead of returning to an
+            // earlier page.
+            while (NavigationService.CanGoBack) NavigationService.RemoveBackEntry();
             
         }
 

@@ -41,6 +41,8 @@ namespace System.Windows.Navigation
             return true;
         }
 
+        public bool CanGoBack => _backStack.Count > 0;
+
         public JournalEntry RemoveBackEntry() => _backStack.Count == 0 ? null : _backStack.Pop();
 
         /// <summary>OnBackKeyPress and BackKeyPress, then back unless cancelled; the app ends with an empty back stack.</summary>

@@ -24,6 +24,9 @@ namespace MobiReader.Tests
             Assert.Equal(Colors.White, ColorOf(Phone.Named<TextBlock>("dataBlock").Foreground));
             Assert.Equal(Color.FromArgb(255, 0x1F, 0x3A, 0x5F), ColorOf(Phone.Named<ListBox>("mainMenuListBox").Foreground));
             Assert.IsType<ImageBrush>(Phone.Named<Grid>("LayoutRoot").Background);
+
+            // The back key on the menu leaves the app, whatever the back stack holds.
+            Phone.InOrder(Phone.Run("tap Skip\nback"), "> back", "The app has ended.");
         }
 
         [Fact]
