@@ -77,6 +77,7 @@ namespace MobiReader
                 {
                     _page = record;
                     dataBlock.Text = record.name;
+                    webBrowser.Loaded -= WebBrowser_OnLoaded;
                     webBrowser.Loaded += WebBrowser_OnLoaded;
                     break;
                 }
