@@ -43,6 +43,7 @@ namespace MobiReader
 
         protected override void OnBackKeyPress(CancelEventArgs e)
         {
+            e.Cancel = true;
             MainPage.See(this, true);
         }
 
@@ -119,37 +120,38 @@ namespace MobiReader
             char[] p = "/".ToCharArray();
             string[] parts = fileName.Split(p);
 
-            IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication();
-
-            // Creates each parent folder in turn; for "html/about.html" only "html" is made.
-            for (int i = 0; i < parts.Length - 1; i++)
+            using (IsolatedStorageFile isoStore = IsolatedStorageFile.GetUserStoreForApplication())
             {
-                dirName = System.IO.Path.Combine(dirName, parts[i]);
-                isoStore.CreateDirectory(dirName);
-            }
+                // Creates each parent folder in turn; for "html/about.html" only "html" is made.
+                for (int i = 0; i < parts.Length - 1; i++)
+                {
+                    dirName = System.IO.Path.Combine(dirName, parts[i]);
+                    isoStore.CreateDirectory(dirName);
+                }
 
-            if (isoStore.FileExists(fileName))
-            {
+                if (isoStore.FileExists(fileName))
+                {
+                    try
+                    {
+                        isoStore.DeleteFile(fileName);
+                    }
+                    catch (IsolatedStorageException)
+                    {
+                    }
+                }
+
+                // Write failures are swallowed, leaving the file missing or partial without any error.
                 try
                 {
-                    isoStore.DeleteFile(fileName);
+                    using (BinaryWriter writer = new BinaryWriter(isoStore.CreateFile(fileName)))
+                    {
+                        writer.Write(data);
+                        writer.Close();
+                    }
                 }
-                catch (IsolatedStorageException)
+                catch (Exception)
                 {
                 }
-            }
-
-            // Write failures are swallowed, leaving the file missing or partial without any error.
-            try
-            {
-                using (BinaryWriter writer = new BinaryWriter(isoStore.CreateFile(fileName)))
-                {
-                    writer.Write(data);
-                    writer.Close();
-                }
-            }
-            catch (Exception)
-            {
             }
         }
 

@@ -45,11 +45,11 @@ namespace MobiReader
         }
 
         /// <summary>
-        /// The default back step is not cancelled, so this transition runs while the frame also
-        /// goes back.
+        /// The default back step is cancelled, so only the transition's navigation to the menu runs.
         /// </summary>
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
+            e.Cancel = true;
             MainPage.See(this, true);
         }
 

@@ -24,6 +24,10 @@ namespace MobiReader
         private static int _fontSizevalue;
         
         private readonly int _max;
+        /// <summary>
+        /// The level when the page opened; leaving with another level drops the pages written at it.
+        /// </summary>
+        private readonly int _fontSizeAtOpen;
 
         private readonly Title _title;
         /// <summary>
@@ -44,7 +48,7 @@ namespace MobiReader
             _title = MainPage.GetTitleFile();
             ApplicationTitle.Text = _title.title;
             _max = MainPage.GetMaxRecord();
-            GetFontSize();
+            _fontSizeAtOpen = GetFontSize();
             slider.Value = _fontSizevalue;
             SetSliderText(_fontSizevalue);
             GetFontFace();
@@ -99,14 +103,16 @@ namespace MobiReader
         /// </summary>
         private void LoadWeb()
         {
-            var store = IsolatedStorageFile.GetUserStoreForApplication();
-            var head = HtmlUtil.GetHtmlHead(_theme, GetFontSizePixels(), _fontFace, _title.textColor);
-            Debug.WriteLine(head);
-            head += Text;
-            head += HtmlUtil.EndHtml;
-            store.CreateDirectory("html");
-            About.SaveToIsoStore("html/test.html", Data.StrToByteArray(head));
-            browser.Navigate(new Uri("html/test.html", UriKind.Relative));
+            using (var store = IsolatedStorageFile.GetUserStoreForApplication())
+            {
+                var head = HtmlUtil.GetHtmlHead(_theme, GetFontSizePixels(), _fontFace, _title.textColor);
+                Debug.WriteLine(head);
+                head += Text;
+                head += HtmlUtil.EndHtml;
+                store.CreateDirectory("html");
+                About.SaveToIsoStore("html/test.html", Data.StrToByteArray(head));
+                browser.Navigate(new Uri("html/test.html", UriKind.Relative));
+            }
         }
 
         /// <summary>
@@ -216,21 +222,22 @@ namespace MobiReader
 
         protected override void OnBackKeyPress(CancelEventArgs e)
         {
+            e.Cancel = true;
             MainPage.See(this, true);
         }
 
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)
         {
             Debug.WriteLine("leaving las vegas");
-            if (_x != _fontSizevalue)
+            if (_x != _fontSizeAtOpen)
             {
                 IsolatedStorageSettings.ApplicationSettings["fontSize"] = _x;
                 var store = IsolatedStorageFile.GetUserStoreForApplication();
-                // Checks "1.html" through "<_max>.html" in the store root. Missing files are
-                // skipped.
+                // Checks "html/1.html" through "html/<_max>.html", where Data writes its pages.
+                // Missing files are skipped.
                 for (int i = 1; i <= _max; i++)
                 {
-                    String name = i + ".html";
+                    String name = "html/" + i + ".html";
                     if(store.FileExists(name) )
                     {
                         store.DeleteFile(name);

@@ -25,6 +25,21 @@ namespace MobiReader.Tests
                 "== Data ==", "Conference");
             Assert.Contains("font-size:28px;font-family:Georgia;color:#FFFFFF;background-color:#000000;", Phone.Stored("html/4.html"));
             Assert.Contains("font-size:28px", Phone.Stored("html/test.html"));
+
+            // Leaving with another size drops the pages written at the old one.
+            Phone.Run("tap Skip\nselect mainMenuListBox 0\nselect subjectListBox 1\nselect nameListBox 0\nmenu home\nmenu settings\nslide slider 3\nback");
+            Assert.False(IsolatedStorageFile.GetUserStoreForApplication().FileExists("html/4.html"));
+        }
+
+        [Theory]
+        [InlineData("/About.xaml")]
+        [InlineData("/Favorites.xaml")]
+        [InlineData("/Settings.xaml")]
+        public void BackKey_SlidesToTheMenu_WithoutTheFramesOwnBackStep(string page)
+        {
+            // Started on the page itself, the frame's own back step would end the app.
+            Phone.Run("back", start: page, before: () => { Skipped(); MainPage.GetMobiRecords(); });
+            Assert.IsType<MainPage>(Phone.Page);
         }
 
         [Fact]
