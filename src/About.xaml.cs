@@ -44,7 +44,7 @@ namespace MobiReader
         protected override void OnBackKeyPress(CancelEventArgs e)
         {
             e.Cancel = true;
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
 
         /// <summary>

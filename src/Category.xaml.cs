@@ -68,7 +68,7 @@ namespace MobiReader
                 MobiRecord record = _categoryPageList.ElementAt(index);
                 string subject = _subject == null ? "" : "&subject=" + HttpUtility.UrlEncode(_subject);
                 _uri = new Uri("/Name.xaml?mainPage=" + HttpUtility.UrlEncode(_mainPage) + subject + "&category=" + HttpUtility.UrlEncode(record.category) + "&categoryDisplay=" + HttpUtility.UrlEncode(record.categoryDisplay), UriKind.Relative);
-                MainPage.See(this, false);
+                MainPage.SlideAndNavigate(this, false);
             }
         }
     }

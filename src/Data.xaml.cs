@@ -88,7 +88,7 @@ namespace MobiReader
         /// Used after the browser has loaded, so it plays the transition and loads at once. If no
         /// record has _key, _page and the title stay unchanged.
         /// </summary>
-        private void ProcessMobiRecords2()
+        private void ProcessMobiRecordsAndLoad()
         {
             List<MobiRecord> mobiRecords = MainPage.GetMobiRecords();
             foreach (MobiRecord record in mobiRecords)
@@ -97,7 +97,7 @@ namespace MobiReader
                 {
                     _page = record;
                     dataBlock.Text = record.name;
-                    See();
+                    Slide();
                     LoadWeb();
                     break;
                 }
@@ -321,7 +321,7 @@ namespace MobiReader
             {
                 _key++;
                 _stack.Push(_page);
-                ProcessMobiRecords2();
+                ProcessMobiRecordsAndLoad();
             }
             else
             {
@@ -332,7 +332,7 @@ namespace MobiReader
         /// <summary>
         /// Plays the left transition on whichever page is the frame's current content.
         /// </summary>
-        public void See()
+        public void Slide()
         {
             var transitionElement = MainPage.GetTransitionElementLeft();
             var phoneApplicationPage =

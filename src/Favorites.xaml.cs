@@ -50,14 +50,14 @@ namespace MobiReader
         protected override void OnBackKeyPress(System.ComponentModel.CancelEventArgs e)
         {
             e.Cancel = true;
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
 
         private void DeleteAll()
         {
             // Replaces the stored favorites with an empty list rather than removing the key.
             IsolatedStorageSettings.ApplicationSettings["favorites"] = new List<MobiRecord>();
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
 
         private void DeleteAllClick(object sender, EventArgs e)

@@ -164,7 +164,7 @@ namespace MobiReader
         private void AboutClick(object sender, EventArgs e)
         {
             _uri = new Uri("/About.xaml", UriKind.Relative);
-            See(this, false);
+            SlideAndNavigate(this, false);
         }
 
         private void SearchClick(object sender, EventArgs e)
@@ -177,7 +177,7 @@ namespace MobiReader
             else
             {
                 _uri = new Uri("/Search.xaml", UriKind.Relative);
-                See(this, false);
+                SlideAndNavigate(this, false);
             }
         }
 
@@ -192,7 +192,7 @@ namespace MobiReader
             else
             {
                 _uri = new Uri("/Favorites.xaml", UriKind.Relative);
-                See(this, false);
+                SlideAndNavigate(this, false);
             }
         }
 
@@ -225,7 +225,7 @@ namespace MobiReader
                                 _uri =
                                     new Uri("/Name.xaml?mainPage="
                                             + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
-                                See(this, false);
+                                SlideAndNavigate(this, false);
                             }
                             else if (_title.recordRows == 3)
                             {
@@ -233,14 +233,14 @@ namespace MobiReader
                                     new Uri("/Category.xaml?mainPage="
                                             + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
 
-                                See(this, false);
+                                SlideAndNavigate(this, false);
                             }
                             else
                             {
                                 _uri =
                                     new Uri("/Subject.xaml?mainPage="
                                             + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
-                                See(this, false);
+                                SlideAndNavigate(this, false);
                             }
                         }
                 }
@@ -251,7 +251,7 @@ namespace MobiReader
                         _uri =
                             new Uri("/Name.xaml?mainPage="
                                     + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
-                        See(this, false);
+                        SlideAndNavigate(this, false);
                     }
                     else if (_title.recordRows == 3)
                     {
@@ -259,14 +259,14 @@ namespace MobiReader
                             new Uri("/Category.xaml?mainPage="
                                     + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
                         
-                        See(this, false);
+                        SlideAndNavigate(this, false);
                     }
                     else
                     {
                         _uri =
                             new Uri("/Subject.xaml?mainPage="
                                     + HttpUtility.UrlEncode(mainPage), UriKind.Relative);
-                        See(this, false);
+                        SlideAndNavigate(this, false);
                     }
                 }
             }
@@ -275,7 +275,7 @@ namespace MobiReader
         private void SettingsClick(object sender, EventArgs e)
         {
             _uri = new Uri("/Settings.xaml", UriKind.Relative);
-            See(this, false);
+            SlideAndNavigate(this, false);
         }
 
         protected override void OnNavigatedFrom(NavigationEventArgs e)
@@ -322,7 +322,7 @@ namespace MobiReader
         /// Plays a slide-out on the current page, then collapses it and calls cb.Navigate; isBack
         /// picks slide right instead of left.
         /// </summary>
-        public static void See(INavigatorCallBack cb, bool isBack)
+        public static void SlideAndNavigate(INavigatorCallBack cb, bool isBack)
         {
             TransitionElement transitionElement;
             if (isBack)

@@ -55,7 +55,7 @@ namespace MobiReader
         {
             // Cancelling back stops the app from exiting; Navigate then shows the main menu.
             e.Cancel = true;
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
     }
 }

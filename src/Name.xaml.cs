@@ -70,7 +70,7 @@ namespace MobiReader
             if (index > -1)
             {
                 _uri = new Uri("/Data.xaml?key=" + _namePageList.ElementAt(index).key, UriKind.Relative);
-                MainPage.See(this, false);
+                MainPage.SlideAndNavigate(this, false);
             }
         }
     }

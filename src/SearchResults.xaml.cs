@@ -50,7 +50,7 @@ namespace MobiReader
             Debug.WriteLine("onBackKeyPress");
             // Back is cancelled so Navigate can go to Search after the slide transition.
             e.Cancel = true;
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
     }
 }

@@ -223,7 +223,7 @@ namespace MobiReader
         protected override void OnBackKeyPress(CancelEventArgs e)
         {
             e.Cancel = true;
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
 
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)
@@ -256,7 +256,7 @@ namespace MobiReader
         {
             // Storing an empty list has the same effect for GetFavorites as having no key.
             IsolatedStorageSettings.ApplicationSettings["favorites"] = new List<MobiRecord>();
-            MainPage.See(this, true);
+            MainPage.SlideAndNavigate(this, true);
         }
 
         private void GeorgiaClicked(object sender, RoutedEventArgs e)

@@ -90,15 +90,15 @@ namespace MobiReader
                     // do not split the query string.
                     _uri = new Uri("/Name.xaml?mainPage=" + HttpUtility.UrlEncode(_mainPage) + "&subject=" + HttpUtility.UrlEncode(_subject) + "&category=" + HttpUtility.UrlEncode(category) + "&categoryDisplay=" + HttpUtility.UrlEncode(categoryDisplay), UriKind.Relative);
 
-                    // Navigation is deferred: See receives this page and later calls back
+                    // Navigation is deferred: SlideAndNavigate receives this page and later calls back
                     // Navigate(), which uses the _uri stored just above.
-                    MainPage.See(this, false);
+                    MainPage.SlideAndNavigate(this, false);
                 }
                 else
                 {
                     _uri = new Uri("/Category.xaml?mainPage=" + HttpUtility.UrlEncode(_mainPage) + "&subject=" + HttpUtility.UrlEncode(_subject), UriKind.Relative);
 
-                    MainPage.See(this, false);
+                    MainPage.SlideAndNavigate(this, false);
                 }
 
             }
