@@ -21,8 +21,8 @@ namespace MobiReader
         {
             InitializeComponent();
             Title title = MainPage.GetTitleFile();
-            string _theme = MobiThemeUtil.GetTheme();
-            MobiThemeUtil.DecoratePage(textGrid, dataBlock, null, _theme, title, null);
+            string theme = MobiThemeUtil.GetTheme();
+            MobiThemeUtil.DecoratePage(textGrid, dataBlock, null, theme, title, null);
                webBrowser.Loaded += WebBrowser_OnLoaded;
                string mobiRegistration = MainPage.GetMobiRegistration();
 

@@ -168,14 +168,14 @@ namespace MobiReader
         private void LoadWeb()
         {
             var store = IsolatedStorageFile.GetUserStoreForApplication();
-            String key = _page.key + ".html";
+            String fileName = _page.key + ".html";
             _data = GetData(_page.key);
             processImages(_data);
             var head = HtmlUtil.GetHtmlHead(MobiThemeUtil.GetTheme(), Settings.GetFontSizePixels(), Settings.GetFontFace(), _title.textColor);
             _data = head + _data + HtmlUtil.EndHtml;
             store.CreateDirectory("html");
-            About.SaveToIsoStore("html/" + key, StrToByteArray(_data));
-            webBrowser.Navigate(new Uri("html/" + key, UriKind.Relative));
+            About.SaveToIsoStore("html/" + fileName, StrToByteArray(_data));
+            webBrowser.Navigate(new Uri("html/" + fileName, UriKind.Relative));
         }
 
         /// <summary>

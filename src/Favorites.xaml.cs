@@ -17,8 +17,8 @@ namespace MobiReader
         {
             InitializeComponent();
             Title title = MainPage.GetTitleFile();
-            string _theme = MobiThemeUtil.GetTheme();
-            MobiThemeUtil.DecoratePage(textGrid, dataBlock, favoriteListBox, _theme, title, LayoutRoot);
+            string theme = MobiThemeUtil.GetTheme();
+            MobiThemeUtil.DecoratePage(textGrid, dataBlock, favoriteListBox, theme, title, LayoutRoot);
             // The list is read once here; deleting all favorites does not refresh it, and the page
             // navigates away instead.
             _favorites = Data.GetFavorites();

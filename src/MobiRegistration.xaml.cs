@@ -23,7 +23,7 @@ namespace MobiReader
         /// <summary>
         /// Shared with the welcome page; also switches the app to full screen.
         /// </summary>
-        public static void setRegistrationBackGround(Grid Layout) {
+        public static void setRegistrationBackGround(Grid layoutRoot) {
             var setUp = new Setup();
             setUp.GetColor();
             Title title = MainPage.GetTitleFile();
@@ -32,12 +32,12 @@ namespace MobiReader
             // background.
             if (title.regBackColorAct == "True")
             {
-                System.Windows.Media.Color BColor= MobiThemeUtil.Create(title.regColorcode);
-                Layout.Background=new SolidColorBrush(BColor);
+                Color backColor = MobiThemeUtil.Create(title.regColorcode);
+                layoutRoot.Background = new SolidColorBrush(backColor);
                 
             }
             else {
-                Layout.Background = new SolidColorBrush(Colors.White);
+                layoutRoot.Background = new SolidColorBrush(Colors.White);
             }
             
         }

@@ -60,23 +60,23 @@ namespace MobiReader
         public static SolidColorBrush GetListColor(string theme, Title _title)
         {
 
-            SolidColorBrush backgroundColor;
+            SolidColorBrush foregroundColor;
 
             if (theme.Equals("custom"))
             {
-                backgroundColor = new SolidColorBrush(MobiThemeUtil.Create(_title.textColor));
+                foregroundColor = new SolidColorBrush(MobiThemeUtil.Create(_title.textColor));
             }
             else if ((GetSystemTheme()).Equals("light"))
             {
-                backgroundColor = new SolidColorBrush(Colors.Black);
+                foregroundColor = new SolidColorBrush(Colors.Black);
 
             }
             else
             {
-                backgroundColor = new SolidColorBrush(Colors.White);
+                foregroundColor = new SolidColorBrush(Colors.White);
             }
 
-            return backgroundColor;
+            return foregroundColor;
         }
 
 
@@ -128,25 +128,25 @@ namespace MobiReader
         public static SolidColorBrush GetTextGridTextColor(string theme, Title _title)
         {
 
-            SolidColorBrush backgroundColor;
+            SolidColorBrush foregroundColor;
             if (theme.Equals("custom"))
             {
-                backgroundColor = new SolidColorBrush(Create(_title.bannerTextColor));
+                foregroundColor = new SolidColorBrush(Create(_title.bannerTextColor));
 
             }
             else if ((GetSystemTheme()).Equals("light"))
             {
                 // The banner text takes the colour opposite to the banner background chosen above,
                 // so it stays readable.
-                backgroundColor = new SolidColorBrush(Colors.White);
+                foregroundColor = new SolidColorBrush(Colors.White);
 
             }
             else
             {
-                backgroundColor = new SolidColorBrush(Colors.Black);
+                foregroundColor = new SolidColorBrush(Colors.Black);
             }
 
-            return backgroundColor;
+            return foregroundColor;
         }
 
         public static string GetSystemTheme()

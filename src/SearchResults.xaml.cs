@@ -40,8 +40,8 @@ namespace MobiReader
             if (selectedIndex > -1)
             {
                 Debug.WriteLine("Selected " + selectedIndex);
-                int r = _results.ElementAt(selectedIndex).key;
-                NavigationService.Navigate(new Uri("/Data.xaml?key=" + r, UriKind.Relative));
+                int key = _results.ElementAt(selectedIndex).key;
+                NavigationService.Navigate(new Uri("/Data.xaml?key=" + key, UriKind.Relative));
             }
         }
 

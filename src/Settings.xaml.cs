@@ -33,7 +33,7 @@ namespace MobiReader
         /// <summary>
         /// The last slider level chosen, from 1 to 3.
         /// </summary>
-        private int _x;
+        private int _chosenFontSize;
         private const string Text = "Lorem ipsum dolor sit amet, consectetur adipisicing elit, " +
             "sed do eiusmod tempor incididunt ut labore et dolore magna aliqua. Ut enim ad minim veniam, quis nostrud" +
             " exercitation ullamco laboris nisi ut aliquip ex ea commodo consequat. Duis aute irure dolor in reprehenderit" +
@@ -99,7 +99,7 @@ namespace MobiReader
 
         /// <summary>
         /// The preview always overwrites html/test.html. The size is read from stored settings, not
-        /// from _x.
+        /// from _chosenFontSize.
         /// </summary>
         private void LoadWeb()
         {
@@ -178,9 +178,9 @@ namespace MobiReader
         }
 
 
-        private void SetSliderText(int x)
+        private void SetSliderText(int fontSize)
         {
-            switch (x)
+            switch (fontSize)
             {
                 case 1:
                     sizeValue.Text = "Small";
@@ -202,14 +202,14 @@ namespace MobiReader
             Debug.WriteLine(s);
             // Dragging can leave a fractional value, and the cast truncates it. For example, 2.7
             // becomes level 2.
-            _x = (int) e.NewValue;
-            Debug.WriteLine(_x);
+            _chosenFontSize = (int) e.NewValue;
+            Debug.WriteLine(_chosenFontSize);
             // ValueChanged can fire while InitializeComponent is still building the page, before
             // sizeValue or browser exist. That early call is dropped here, and SetFontSize is
             // skipped with it.
             try
             {
-                SetSliderText(_x);
+                SetSliderText(_chosenFontSize);
                 // This must precede LoadWeb, which reads the size back from stored settings.
                 SetFontSize();
                 LoadWeb();
@@ -229,9 +229,9 @@ namespace MobiReader
         protected override void OnNavigatingFrom(NavigatingCancelEventArgs e)
         {
             Debug.WriteLine("leaving las vegas");
-            if (_x != _fontSizeAtOpen)
+            if (_chosenFontSize != _fontSizeAtOpen)
             {
-                IsolatedStorageSettings.ApplicationSettings["fontSize"] = _x;
+                IsolatedStorageSettings.ApplicationSettings["fontSize"] = _chosenFontSize;
                 var store = IsolatedStorageFile.GetUserStoreForApplication();
                 // Checks "html/1.html" through "html/<_max>.html", where Data writes its pages.
                 // Missing files are skipped.
@@ -249,7 +249,7 @@ namespace MobiReader
 
         private void SetFontSize()
         {
-            IsolatedStorageSettings.ApplicationSettings["fontSize"] = _x;
+            IsolatedStorageSettings.ApplicationSettings["fontSize"] = _chosenFontSize;
         }
 
         private void DeleteFavorites(object sender, RoutedEventArgs e)
