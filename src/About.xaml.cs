@@ -158,7 +158,6 @@ namespace MobiReader
         public static void OpenUrl(string url)
         {
             WebBrowserTask wb = new WebBrowserTask();
-            string aaa = Uri.EscapeUriString(url);
             // The address is escaped before use, so it must not already be escaped or its percent
             // signs are encoded twice.
             Uri u = new Uri(Uri.EscapeUriString(url));

@@ -194,9 +194,7 @@ namespace MobiReader
                 int next = data.IndexOf("\"", pos, StringComparison.Ordinal);
                 var imageName = data.Substring(pos, next-pos);
                 Debug.WriteLine ("ImageName=" + imageName);
-                var imageStr = "html/" + imageName;
-                var images = new[] { imageStr};
-                About.SaveBinary(images);
+                About.SaveBinary(new[] { "html/" + imageName });
             }
         }
 

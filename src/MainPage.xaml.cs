@@ -304,18 +304,13 @@ namespace MobiReader
 
         public static TransitionElement GetTransitionElementLeft()
         {
-            var mode = (SlideTransitionMode)Enum.Parse(typeof(SlideTransitionMode), "SlideLeftFadeOut", false);
-            var slide = new SlideTransition { Mode = mode };
-            return slide;
+            return new SlideTransition { Mode = SlideTransitionMode.SlideLeftFadeOut };
         }
 
         public static TransitionElement GetTransitionElementRight()
         {
 
-            var mode = (SlideTransitionMode)Enum.Parse(typeof(SlideTransitionMode),
-                                                       "SlideRightFadeOut", false);
-            var slide = new SlideTransition { Mode = mode };
-            return slide;
+            return new SlideTransition { Mode = SlideTransitionMode.SlideRightFadeOut };
         }
 
         /// <summary>
@@ -346,7 +341,7 @@ namespace MobiReader
         {
             if (App.IsTrial)
             {
-                btnBuy.Visibility = Visibility.Visible; ;
+                btnBuy.Visibility = Visibility.Visible;
             }
             else
             {

@@ -85,20 +85,11 @@ namespace MobiReader
             // Expects "#AARRGGBB": the first character is skipped and four hex pairs follow.
             // "#FF336699" gives alpha 255, red 51, green 102, blue 153. A shorter string throws
             // ArgumentOutOfRangeException and a non-hex pair throws FormatException.
-            string alpha = colorIn.Substring(1, 2);
-            byte aChar = Convert.ToByte(alpha, 16);
-
-            string red = colorIn.Substring(3, 2);
-            byte rChar = Convert.ToByte(red, 16);
-
-            string green = colorIn.Substring(5, 2);
-            byte gChar = Convert.ToByte(green, 16);
-
-            string blue = colorIn.Substring(7, 2);
-            byte bChar = Convert.ToByte(blue, 16);
-
-            Color color = Color.FromArgb(aChar, rChar, gChar, bChar);
-            return color;
+            byte alpha = Convert.ToByte(colorIn.Substring(1, 2), 16);
+            byte red = Convert.ToByte(colorIn.Substring(3, 2), 16);
+            byte green = Convert.ToByte(colorIn.Substring(5, 2), 16);
+            byte blue = Convert.ToByte(colorIn.Substring(7, 2), 16);
+            return Color.FromArgb(alpha, red, green, blue);
         }
 
         public static SolidColorBrush GetTextGridBackGroundColor(string theme, Title _title)
